@@ -49,9 +49,7 @@ public class Player : MonoBehaviour
 
             myForce.Normalize();
 
-            // The impulse has unit length, so impulseForce only sets the starting direction in
-            // Start and never scales the push.
-            myRigidbody.AddForce(myForce, ForceMode2D.Impulse);
+            myRigidbody.AddForce(myForce * impulseForce, ForceMode2D.Impulse);
             canFire = false;
         }
 
