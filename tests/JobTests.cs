@@ -110,6 +110,7 @@ public class JobTests
         var first = turret.newBullet;
         Assert.Equal(-0.1f, first.transform.position.x, 5);
         Assert.Equal(new Vector2(0, 4), first.GetComponent<Rigidbody2D>().velocity);
+        Assert.NotNull(first.GetComponent<EnemyBulletScript>());
         Frames(3);
         Assert.Same(first, turret.newBullet);
         Frames(1);
