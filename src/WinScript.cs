@@ -4,11 +4,14 @@ using UnityEngine.SceneManagement;
 public class WinScript : MonoBehaviour
 {
     /// <summary>
-    /// Any collider entering this trigger loads the win scene, not only the player.
+    /// The player entering this trigger loads the win scene.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
 
-        SceneManager.LoadScene("YouWin");
+        if (collision.gameObject.CompareTag("Player"))
+        {
+            SceneManager.LoadScene("YouWin");
+        }
     }
 }

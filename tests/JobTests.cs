@@ -156,11 +156,13 @@ public class JobTests
     }
 
     [Fact]
-    public void AnyObjectEnteringTheWinZoneWins()
+    public void OnlyThePlayerEnteringTheWinZoneWins()
     {
         var zone = Thing("Win zone", 0, 0);
         zone.AddComponent<WinScript>();
-        Enter(Thing("Untagged", 5, 0), zone);
+        Enter(Thing("Bullet", 5, 0), zone);
+        Assert.Equal("Test", SceneManager.loadedScene);
+        Enter(Thing("Player", 5, 0), zone);
         Assert.Equal("YouWin", SceneManager.loadedScene);
     }
 
