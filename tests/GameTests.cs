@@ -4,10 +4,10 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     // Each test begins from an empty scene, the mouse at the screen's centre and no button held.
-    public JobTests()
+    public GameTests()
     {
         SceneManager.LoadScene("Test");
         Input.mousePosition = new Vector3(400, 300, 0);
