@@ -3,7 +3,7 @@ using UnityEngine;
 public class EnemyGunScript : MonoBehaviour
 {
     Vector3 playerPos;
-    Vector3 rotation;
+    Vector3 direction;
 
     [SerializeField] float impulseForce = 1;
     public GameObject bullet;
@@ -15,7 +15,7 @@ public class EnemyGunScript : MonoBehaviour
     float timer;
 
     [SerializeField] float focussingTime;
-    float timer2;
+    float focussingTimer;
     public bool focussed;
 
     Vector2 myForce;
@@ -42,13 +42,13 @@ public class EnemyGunScript : MonoBehaviour
         // player is close enough to be shot.
         if (Vector2.Distance(playerPos, transform.position) < turretRange+1)
         {
-            rotation = playerPos - transform.position;
-            float angle = Mathf.Atan2(rotation.y, rotation.x) * Mathf.Rad2Deg;
+            direction = playerPos - transform.position;
+            float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             // The sprite points along local up, so 90 degrees is taken off the atan2 angle.
             transform.rotation = Quaternion.Euler(0.0f, 0.0f, angle - 90);
 
             //focussing timing
-            if (focussed == false) { timer2 += Time.deltaTime; if (timer2 > focussingTime) { focussed = true; timer2 = 0; } }
+            if (focussed == false) { focussingTimer += Time.deltaTime; if (focussingTimer > focussingTime) { focussed = true; focussingTimer = 0; } }
 
             if (Vector2.Distance(playerPos, transform.position) < turretRange && canFire && focussed)
             {

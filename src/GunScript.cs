@@ -3,7 +3,7 @@ using UnityEngine;
 public class GunScript : MonoBehaviour
 {
     Vector3 mousePos;
-    Vector3 rotation;
+    Vector3 direction;
 
     [SerializeField] float impulseForce = 1;
     public GameObject bullet;
@@ -28,9 +28,9 @@ public class GunScript : MonoBehaviour
         //Rotation towards the mouse
         mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // The mouse point comes from the main camera, so a camera tagged MainCamera must exist.
-        rotation = mousePos - transform.position;
+        direction = mousePos - transform.position;
 
-        float angle = Mathf.Atan2(rotation.y, rotation.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Euler(0.0f, 0.0f, angle);
 
         //Fire Timing
